@@ -150,9 +150,9 @@ namespace testowy
                         Console.WriteLine("X");
                         break;
                     case ConsoleKey.LeftArrow:
+                        checker--;
                         Console.SetCursorPosition(checker, 10);
                         Console.WriteLine("X");
-                        checker--;
                         break;
                     case ConsoleKey.UpArrow:
                         checker--;
