@@ -150,12 +150,12 @@ namespace testowy
                         Console.WriteLine("X");
                         break;
                     case ConsoleKey.LeftArrow:
-                        checker--;
+                        checker = Math.Max(checker - 1, 0);
                         Console.SetCursorPosition(checker, 10);
                         Console.WriteLine("X");
                         break;
                     case ConsoleKey.UpArrow:
-                        checker--;
+                        checker = Math.Max(checker - 1, 0);
                         Console.SetCursorPosition(20, checker);
                         Console.WriteLine("X");
                         break;

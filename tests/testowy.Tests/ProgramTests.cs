@@ -136,6 +136,11 @@ namespace testowy.Tests
             WaitFor("\u001b[11;22HX");
             process.StandardInput.Write("\u001b[D");
             WaitFor("\u001b[11;21HX");
+            // Up and Left stop at the screen's edge
+            for (int i = 0; i < 21; i++)
+                process.StandardInput.Write("\u001b[A");
+            process.StandardInput.Write("\u001b[D");
+            WaitFor("\u001b[11;1HX");
         }
     }
 }
