@@ -164,6 +164,9 @@ namespace testowy
                         Console.SetCursorPosition(20, checker);
                         Console.WriteLine("X");
                         break;
+                    case ConsoleKey.Escape:
+                        gameover = 1;
+                        break;
                 }
             } while (gameover == 0);
 

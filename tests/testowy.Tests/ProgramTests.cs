@@ -93,7 +93,7 @@ namespace testowy.Tests
             Assert.Equal(0, process.ExitCode);
         }
 
-        // Kill what is left, as the arrow-key game never ends
+        // Kill what is left of a test's program
         public void Dispose()
         {
             if (!process.HasExited)
@@ -141,6 +141,11 @@ namespace testowy.Tests
                 process.StandardInput.Write("\u001b[A");
             process.StandardInput.Write("\u001b[D");
             WaitFor("\u001b[11;1HX");
+            // Esc ends the game and Enter goes on to the number guesser
+            process.StandardInput.Write("\u001b");
+            WaitFor("\u001b[H\u001b[2J");
+            process.StandardInput.WriteLine();
+            WaitFor("Number Guesser: Version 1.0.0 by Alex Sample");
         }
     }
 }
