@@ -14,7 +14,7 @@ namespace testowy
 
             getAppInfo();
             GreetUser();
-            string count;
+            string answer;
             do
             {
                 
@@ -60,18 +60,18 @@ namespace testowy
                 // Check if the user want to play again
                 Console.ResetColor();
                 Console.WriteLine("Play again? [Y or N]");
-                count = Console.ReadLine().ToUpper(); 
+                answer = Console.ReadLine().ToUpper(); 
 
-                if (count == "Y")
+                if (answer == "Y")
                     continue;
-                else if (count == "N")
+                else if (answer == "N")
                     break;
 
                 
 
 
 
-            } while (count == "Y");
+            } while (answer == "Y");
 
 
         }
