@@ -83,13 +83,13 @@ namespace testowy
             // Set app vars
             string appName = "Number Guesser";
             string appVersion = "1.0.0";
-            string appConstructor = "Alex Sample";
+            string appAuthor = "Alex Sample";
 
             // Change text color
             Console.ForegroundColor = ConsoleColor.Blue;
 
             //Write out app info
-            Console.WriteLine("{0}: Version {1} by {2}", appName, appVersion, appConstructor);
+            Console.WriteLine("{0}: Version {1} by {2}", appName, appVersion, appAuthor);
 
             // Reset text color
             Console.ResetColor();
